@@ -119,7 +119,10 @@ namespace vbAccelerator.Components.Controls
         {
             base.OnMouseMove(e);
             string tip = RowAt(e.Y)?.Item2?.ToolTipText;
-            if (ToolTip != null && tip != shownTip) ToolTip.SetToolTip(this, shownTip = tip);
+            if (ToolTip == null || tip == shownTip) return;
+            shownTip = tip;
+            if (tip == null) ToolTip.Hide(this);
+            else ToolTip.Show(tip, this, e.X, e.Y + 20, 5000);
         }
     }
 }
