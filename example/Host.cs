@@ -27,7 +27,7 @@ namespace Example
             Size = new Size(800, 600);
             dockPanel.Theme = new Theme(dockPanel.Theme);
             MainMenuStrip = new MenuStrip();
-            MainMenuStrip.Items.AddRange(new List<ToolStripMenuItem>(menus.Values).ToArray());
+            foreach (ToolStripMenuItem menu in menus.Values) MainMenuStrip.Items.Add(menu);
             Controls.Add(dockPanel);
             Controls.Add(MainMenuStrip);
             foreach (UIPluginBase plugin in plugins) AddPlugin(plugin);
